@@ -1,0 +1,10 @@
+namespace SolvoRio.IXNEDEX.CDSuite
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class OpenDB_Connection
+    {
+
+    }
+}
