@@ -13,8 +13,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
         public class LoadRecords
         {
             /// <summary>
-            /// Joins JobHeader to itself on job_no and keeps only rows whose T side has type '1'.
-            /// Every column of both copies is returned into the RecordListingDetails table.
+            /// Joins JobHeader (H) to JobTrader (T) on job_no and keeps only traders of type '1'
+            /// (local). Every column of both is returned into the RecordListingDetails table.
             /// </summary>
             public static bool CD1_RecordDetails(ref DataSet DBDataset,
                                            DBMethods DBConnect)
@@ -23,7 +23,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
                 string SQLconnect = "";
                 SQLconnect = "Select * from " + TableName.CD1Table.JobHeader
-                    + " as H inner join " + TableName.CD1Table.JobHeader + " as T" + " on h.job_no = t.job_no and t.type = '1'";
+                    + " as H inner join " + TableName.CD1Table.JobTrader + " as T" + " on h.job_no = t.job_no and t.type = '1'";
 
                 blnFlags = DBConnect.GetTableRecords(TableName.StdTable.RecordListingDetails, SQLconnect, ref DBDataset);
 
@@ -32,7 +32,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             }
 
             /// <summary>
-            /// Type '2' rows of JobHeader are loaded as overseas traders.
+            /// Type '2' rows of JobTrader are loaded as overseas traders.
             /// </summary>
             public static bool CD1_OverseaTrader(ref DataSet DBDataset,
                                            DBMethods DBConnect)
@@ -42,7 +42,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
                 string SQLconnect = "";
 
-                SQLconnect = "SELECT * FROM " + TableName.CD1Table.JobHeader
+                SQLconnect = "SELECT * FROM " + TableName.CD1Table.JobTrader
                             + " WHERE TYPE = '2'";
 
                 blnFlags = DBConnect.GetTableRecords(TableName.StdTable.OverseaTrader, SQLconnect, 
@@ -52,7 +52,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             }
 
             /// <summary>
-            /// Type '1' rows of JobHeader are loaded as local traders.
+            /// Type '1' rows of JobTrader are loaded as local traders.
             /// </summary>
             public static bool CD1_LocalTrader(ref DataSet DBDataset,
                                             DBMethods DBConnect)
@@ -60,7 +60,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 bool blnFlags = false;
                 string SQLconnect = "";
 
-                SQLconnect = "SELECT * FROM " + TableName.CD1Table.JobHeader
+                SQLconnect = "SELECT * FROM " + TableName.CD1Table.JobTrader
                             + " WHERE TYPE = '1'";
 
                 blnFlags = DBConnect.GetTableRecords(TableName.StdTable.LocalTrader, SQLconnect, 

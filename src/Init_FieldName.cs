@@ -166,6 +166,10 @@ namespace SolvoRio.IXNEDEX.CDSuite
             CargoItemsDetail.DeclQty = 0;
             CargoItemsDetail.DeclUnit = "";
             CargoItemsDetail.ItemAmount = 0;
+            CargoItemsDetail.Import_DutyType = "";
+            CargoItemsDetail.Import_ExptMethod = "";
+            CargoItemsDetail.ST_DutyType = "";
+            CargoItemsDetail.ST_ExptMethod = "";
         }
 
     }

@@ -194,16 +194,16 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 
 				// The adapter writes every pending change in this table, not just the row touched
 				// above. Added rows go to the insert command, modified rows to the update command,
-				// and rows marked deleted to the delete command.
+				// and rows marked deleted to the delete command. Failures inside that step are
+				// shown by their own message box.
 				if(UpdateDBType_JobHeader(DBTableName)==false)
 				{
 					bSaved = false;
 				}
-
-				// This line always runs when no exception escapes, so a false return from the
-				// database step still leaves bSaved true. Failures inside that step are shown by
-				// their own message box.
-				bSaved = true;
+				else
+				{
+					bSaved = true;
+				}
 			}
 			catch (Exception error)
 			{
@@ -273,9 +273,12 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 					SqlCommand updateCmd = new SqlCommand();
 
 					updateCmd.CommandText = "UPDATE " + DBTableName + " SET "
-						+ "Job_No=@Job_No, "
-						+ "Open_Date=@Open_Date "
+						+ "BranchID=@BranchID, Job_No=@Job_No, "
+						+ "Open_Date=@Open_Date, Trx_Type=@Trx_Type, Shipment_Type=@Shipment_Type, "
+						+ "Import_Date=@Import_Date, Transport_Mode=@Transport_Mode, "
+						+ "Local_Trader=@Local_Trader, Oversea_Trader=@Oversea_Trader "
 						+" WHERE ( "
+						+ "BranchID = @OriginalBranchID and "
 						+ "Job_No = @OriginalJob_No" + ") ";
 
 					SetJobHeader_MSSQLDBAdapter(ref updateCmd);
@@ -285,6 +288,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 
 					deleteCmd.CommandText = "DELETE FROM " + DBTableName
 						+" WHERE ("
+						+ "BranchID = @OriginalBranchID and "
 						+ "Job_No = @OriginalJob_No" + ") ";
 
 					SetJobHeader_MSSQLDBAdapter(ref deleteCmd);
@@ -539,13 +543,14 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 					}
 				}
 				
-				// The return value is overwritten on the next line. Database errors are reported
-				// only by the message box inside the call.
 				if(UpdateBPType_CargoInvoiceDetails(DBTableName)==false)
 				{
 					ActionSuccess = false;
 				}
-				ActionSuccess = true;
+				else
+				{
+					ActionSuccess = true;
+				}
 			}
 			catch (Exception error)
 			{
@@ -875,13 +880,14 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 					}
 				}
 				
-				// The return value is overwritten below. Database failures surface only through
-				// the message box raised in UpdateBPType_ShipmentDetails.
 				if(UpdateBPType_ShipmentDetails(DBTableName)==false)
 				{
 					ActionSuccess = false;
 				}
-				ActionSuccess = true;
+				else
+				{
+					ActionSuccess = true;
+				}
 			}
 			catch (Exception error)
 			{
@@ -1217,13 +1223,14 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 					}
 				}
 				
-				// The result is overwritten below. A database failure shows a message box but
-				// still returns true.
 				if(UpdateBPType_CargoItemsDetails(DBTableName)==false)
 				{
 					ActionSuccess = false;
 				}
-				ActionSuccess = true;
+				else
+				{
+					ActionSuccess = true;
+				}
 			}
 			catch (Exception error)
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -25,6 +26,21 @@ namespace CDSuite.Tests
         }
 
         public void Dispose() { server.Dispose(); }
+
+        /// <summary>A DataSet holding each table, as a caller loads it.</summary>
+        public static DataSet Load(DBMethods db, params string[] tables)
+        {
+            DataSet ds = new DataSet();
+            foreach (string table in tables)
+                Assert.True(db.GetTableRecords(table, "SELECT * FROM " + table, ref ds));
+            return ds;
+        }
+
+        /// <summary>How many rows of the table match the condition, counted by the database.</summary>
+        public static int Count(string table, string condition)
+        {
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + table + " WHERE " + condition));
+        }
 
         /// <summary>Runs SQL on the database, outside the library, to seed or check rows.</summary>
         public static object Scalar(string sql, params object[] values)
@@ -66,6 +82,12 @@ namespace CDSuite.Tests
                 call();
             }
             return titles;
+        }
+
+        /// <summary>Runs the call and checks that it showed no message box.</summary>
+        public static void None(Action call)
+        {
+            Assert.Empty(Closed(call));
         }
     }
 }
