@@ -7,7 +7,7 @@ using SolvoRio.IXNEDEX.CDSuite;
 using SolvoRio.IXNEDEX.CDSuite.DBUpdate;
 using SolvoRio.Library.DBComponents;
 
-namespace CDSuite.Example
+namespace CustomsData.Example
 {
     public static class Program
     {

@@ -11,7 +11,7 @@ using Mono.Data.Sqlite;
 
 namespace SqlServerStandIn
 {
-    public enum ColumnKind { String, Int, Decimal, DateTime, Bit, Float }
+    public enum ColumnKind { String, Int, Decimal, DateTime, Bit }
 
     public class ResultColumn
     {
@@ -118,7 +118,6 @@ namespace SqlServerStandIn
             }
             else if (type.Contains("DATE")) column.Kind = ColumnKind.DateTime;
             else if (type == "BIT") column.Kind = ColumnKind.Bit;
-            else if (type == "FLOAT" || type == "REAL") column.Kind = ColumnKind.Float;
             return column;
         }
 
@@ -131,7 +130,6 @@ namespace SqlServerStandIn
                 case ColumnKind.Int: return Convert.ToInt32(value, CultureInfo.InvariantCulture);
                 case ColumnKind.Decimal: return Math.Round(Convert.ToDecimal(value, CultureInfo.InvariantCulture), column.Scale);
                 case ColumnKind.Bit: return Convert.ToInt64(value, CultureInfo.InvariantCulture) != 0;
-                case ColumnKind.Float: return Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 default:
                     if (value is DateTime) return value;
                     return DateTime.Parse(Convert.ToString(value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);

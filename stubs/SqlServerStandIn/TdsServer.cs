@@ -260,8 +260,7 @@ namespace SqlServerStandIn
                     case ColumnKind.Int: w.Byte(0x26); w.Byte(4); break;
                     case ColumnKind.Decimal: w.Byte(0x6A); w.Byte(17); w.Byte(38); w.Byte(column.Scale); break;
                     case ColumnKind.DateTime: w.Byte(0x6F); w.Byte(8); break;
-                    case ColumnKind.Bit: w.Byte(0x68); w.Byte(1); break;
-                    default: w.Byte(0x6D); w.Byte(8); break;
+                    default: w.Byte(0x68); w.Byte(1); break;   // Bit
                 }
                 w.BVarChar(column.Name);
             }
@@ -299,8 +298,7 @@ namespace SqlServerStandIn
                     w.Int((t.Date - new DateTime(1900, 1, 1)).Days);
                     w.Int((int)Math.Round(t.TimeOfDay.Ticks / (TimeSpan.TicksPerMillisecond * 10m / 3m)));
                     break;
-                case ColumnKind.Bit: w.Byte(1); w.Byte((byte)((bool)value ? 1 : 0)); break;
-                default: w.Byte(8); w.Bytes(BitConverter.GetBytes((double)value)); break;
+                default: w.Byte(1); w.Byte((byte)((bool)value ? 1 : 0)); break;   // Bit
             }
         }
 

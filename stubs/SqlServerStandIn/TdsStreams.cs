@@ -55,24 +55,13 @@ namespace SqlServerStandIn
             byte type = Byte();
             switch (type)
             {
-                case 0x1F: return null;
-                case 0x30: return (int)Byte();
-                case 0x32: return Byte() != 0;
-                case 0x34: return (int)BitConverter.ToInt16(Bytes(2), 0);
-                case 0x38: return Int();
-                case 0x7F: return Long();
-                case 0x3E: return BitConverter.ToDouble(Bytes(8), 0);
-                case 0x3D: return DateTimeValue();
-                case 0x26: case 0x68: case 0x6D: case 0x6F:   // INTN, BITN, FLTN, DATETIMN
+                case 0x26: case 0x68: case 0x6F:                // INTN, BITN, DATETIMN
                 {
                     Byte();
                     int length = Byte();
                     if (length == 0) return null;
                     if (type == 0x68) return Byte() != 0;
                     if (type == 0x6F) return DateTimeValue();
-                    if (type == 0x6D) return length == 4 ? BitConverter.ToSingle(Bytes(4), 0) : BitConverter.ToDouble(Bytes(8), 0);
-                    if (length == 1) return (int)Byte();
-                    if (length == 2) return (int)BitConverter.ToInt16(Bytes(2), 0);
                     return length == 4 ? (object)Int() : Long();
                 }
                 case 0x6A: case 0x6C:                           // DECIMALN, NUMERICN
@@ -87,44 +76,25 @@ namespace SqlServerStandIn
                     return new decimal(BitConverter.ToInt32(magnitude, 0), BitConverter.ToInt32(magnitude, 4),
                         BitConverter.ToInt32(magnitude, 8), !positive, scale);
                 }
-                case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD:
+                case 0xAF: case 0xE7:                           // BIGCHAR, NVARCHAR
                 {
-                    bool unicode = type == 0xE7 || type == 0xEF, text = unicode || type == 0xA7 || type == 0xAF;
-                    ushort max = UShort();
-                    if (text) Bytes(5);
-                    byte[] value = max == 0xFFFF ? PartlyLengthPrefixed() : ShortLengthPrefixed();
-                    if (value == null || !text) return value;
-                    return unicode ? Encoding.Unicode.GetString(value) : codePage.GetString(value);
+                    UShort();
+                    Bytes(5);
+                    ushort length = UShort();
+                    if (length == 0xFFFF) return null;
+                    byte[] value = Bytes(length);
+                    return type == 0xE7 ? Encoding.Unicode.GetString(value) : codePage.GetString(value);
                 }
-                case 0x23: case 0x63: case 0x22:                // TEXT, NTEXT, IMAGE
+                case 0x23:                                      // TEXT
                 {
                     Int();
-                    if (type != 0x22) Bytes(5);
+                    Bytes(5);
                     int length = Int();
-                    if (length < 0) return null;
-                    byte[] value = Bytes(length);
-                    if (type == 0x22) return value;
-                    return type == 0x63 ? Encoding.Unicode.GetString(value) : codePage.GetString(value);
+                    return length < 0 ? null : codePage.GetString(Bytes(length));
                 }
                 default:
                     throw new NotSupportedException("TDS type 0x" + type.ToString("X2") + " is not supported.");
             }
-        }
-
-        byte[] ShortLengthPrefixed()
-        {
-            ushort length = UShort();
-            return length == 0xFFFF ? null : Bytes(length);
-        }
-
-        /// <summary>PLP: a total length (all ones for NULL), then chunks each with its length, ended by an empty one.</summary>
-        byte[] PartlyLengthPrefixed()
-        {
-            if (Long() == -1) return null;
-            MemoryStream value = new MemoryStream();
-            int chunk;
-            while ((chunk = Int()) != 0) value.Write(Bytes(chunk), 0, chunk);
-            return value.ToArray();
         }
 
         /// <summary>DATETIME: days since 1900-01-01, then three-hundredths of a second since midnight.</summary>

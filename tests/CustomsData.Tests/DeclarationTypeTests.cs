@@ -5,7 +5,7 @@ using SolvoRio.Library;
 using SolvoRio.Library.DBComponents;
 using Xunit;
 
-namespace CDSuite.Tests
+namespace CustomsData.Tests
 {
     [Collection("database")]
     public class DeclarationTypeTests

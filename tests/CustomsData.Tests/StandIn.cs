@@ -11,7 +11,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace CDSuite.Tests
+namespace CustomsData.Tests
 {
     /// <summary>The SQL Server stand-in with the schema, on a free port; DBPara points at it.</summary>
     public class StandIn : IDisposable

@@ -4,7 +4,7 @@ using SolvoRio.IXNEDEX.CDSuite;
 using SolvoRio.Library.DBComponents;
 using Xunit;
 
-namespace CDSuite.Tests
+namespace CustomsData.Tests
 {
     [Collection("database")]
     public class CDS_DBUpdateTests

@@ -3,7 +3,7 @@ using System.Data;
 using SolvoRio.Library.DBComponents;
 using Xunit;
 
-namespace CDSuite.Tests
+namespace CustomsData.Tests
 {
     [Collection("database")]
     public class DBMethodsTests

@@ -5,7 +5,7 @@ using SolvoRio.IXNEDEX.CDSuite.DBUpdate;
 using SolvoRio.Library.DBComponents;
 using Xunit;
 
-namespace CDSuite.Tests
+namespace CustomsData.Tests
 {
     [Collection("database")]
     public class CD1TableTests
