@@ -158,19 +158,19 @@ namespace SqlServerStandIn
             ack.Bytes(new byte[] { 0x74, 0x00, 0x00, 0x04 });
             ack.BVarChar("Microsoft SQL Server");
             ack.Bytes(new byte[] { 15, 0, 0x07, 0xD0 });
-            w.Byte(0xAD); w.UShort(ack.Length); w.Bytes(ack.ToArray());
+            w.Token(0xAD, ack);
 
             TdsWriter env = new TdsWriter();
             env.Byte(1); env.BVarChar("cds"); env.BVarChar("master");
-            w.Byte(0xE3); w.UShort(env.Length); w.Bytes(env.ToArray());
+            w.Token(0xE3, env);
 
             env = new TdsWriter();
             env.Byte(7); env.Byte((byte)Collation.Length); env.Bytes(Collation); env.Byte(0);
-            w.Byte(0xE3); w.UShort(env.Length); w.Bytes(env.ToArray());
+            w.Token(0xE3, env);
 
             env = new TdsWriter();
             env.Byte(4); env.BVarChar(PacketSize.ToString()); env.BVarChar(PacketSize.ToString());
-            w.Byte(0xE3); w.UShort(env.Length); w.Bytes(env.ToArray());
+            w.Token(0xE3, env);
 
             WriteDone(w, 0xFD, 0, 0, 0);
         }
@@ -315,7 +315,7 @@ namespace SqlServerStandIn
             e.Int(50000); e.Byte(1); e.Byte(16);
             e.UShort(text.Length); e.Bytes(Encoding.Unicode.GetBytes(text));
             e.BVarChar("standin"); e.BVarChar(""); e.Int(1);
-            w.Byte(0xAA); w.UShort(e.Length); w.Bytes(e.ToArray());
+            w.Token(0xAA, e);
         }
 
         static void WriteDone(TdsWriter w, byte token, ushort status, ushort command, long rows)

@@ -18,6 +18,14 @@ namespace SqlServerStandIn
         public void Int(int v) { Bytes(BitConverter.GetBytes(v)); }
         public void Long(long v) { Bytes(BitConverter.GetBytes(v)); }
 
+        /// <summary>A token whose body is preceded by its length in two bytes.</summary>
+        public void Token(byte type, TdsWriter body)
+        {
+            Byte(type);
+            UShort(body.Length);
+            Bytes(body.ToArray());
+        }
+
         /// <summary>B_VARCHAR: a count of characters in one byte, then UCS-2.</summary>
         public void BVarChar(string s)
         {
