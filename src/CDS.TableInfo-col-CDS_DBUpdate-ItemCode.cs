@@ -135,16 +135,24 @@ namespace SolvoRio.IXNEDEX.CDSuite
                     }
                     else
                     {
-                        // The filter is built by string joining, so a quote in Job_No, BranchID or
-                        // Line_No breaks the Select expression and ends up in the catch.
-                        string str = "Job_No='" + ItemCode_Info.Job_No.Trim() + "' AND BranchID='" + ItemCode_Info.BranchID + "' AND Line_No ='" + ItemCode_Info.Line_No + "'";
+                        // The filter is built by string joining, with the quotes in Job_No, BranchID
+                        // and Line_No doubled so that they stay inside their literals.
+                        string str = "Job_No='" + FilterValue(ItemCode_Info.Job_No.Trim()) + "' AND BranchID='" + FilterValue(ItemCode_Info.BranchID) + "' AND Line_No ='" + FilterValue(ItemCode_Info.Line_No) + "'";
                         DataRow[] drs = DBDataset.Tables[DBTableName].Select(str);
                         if (drs.Length != 0)
                         {
-                            // Only the first match is changed; if the table holds more than one
-                            // row with the same key, the others stay as they are.
+                            // Only the first match is changed, or removed in DELETE mode; if the
+                            // table holds more than one row with the same key, the others stay as
+                            // they are.
                             dr = drs[0];
-                            SaveTableRow_ItemCode(dr, ItemCode_Info);
+                            if (EntryMode == "DELETE")
+                            {
+                                dr.Delete();
+                            }
+                            else
+                            {
+                                SaveTableRow_ItemCode(dr, ItemCode_Info);
+                            }
                         }
                         else
                         {

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 
 using SolvoRio.IXNEDEX.CDSuite;
+using SolvoRio.Library;
 using SolvoRio.Library.DBComponents;
 
 namespace SolvoRio.IXNEDEX.CDSuite
@@ -17,8 +18,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
         #region [Method Sectioon] Set Value from Database
 
         /// <summary>
-        /// Convert.ToDateTime throws if Open_Date or Import_Date is DBNull; BranchID and Job_No are
-        /// not trimmed.
+        /// Convert.ToDateTime throws if Open_Date is DBNull, while an empty Import_Date reads as the
+        /// blank date; BranchID and Job_No are not trimmed.
         /// </summary>
         public FieldName_JobHeader SetValue_IJobHeader(DataRow dr)
         {
@@ -31,7 +32,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             JobHeader.Transport_Mode = dr["Transport_Mode"].ToString().Trim();
             JobHeader.LT_Code = dr["Local_Trader"].ToString().Trim();
             JobHeader.OT_Code = dr["Oversea_Trader"].ToString().Trim();
-            JobHeader.Import_Date = Convert.ToDateTime(dr["Import_Date"]);
+            JobHeader.Import_Date = (dr["Import_Date"] == DBNull.Value) ? GlobalParameter.DefaultDate : Convert.ToDateTime(dr["Import_Date"]);
             return JobHeader;
         }
 

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using SolvoRio.IXNEDEX.CDSuite;
+using SolvoRio.Library;
 using SolvoRio.Library.DBComponents;
 
 namespace SolvoRio.IXNEDEX.CDSuite
@@ -29,8 +30,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             #endregion
 
             /// <summary>
-            /// Convert.ToInt16 and Convert.ToDateTime throw on DBNull, so a row with an empty CC or
-            /// Mft_Date cannot be read here.
+            /// An empty CC reads as 0 and an empty Mft_Date as the blank date.
             /// </summary>
             public CDS_FieldNameEntity.Vehicle UpdateFieldName_VehicleInfo(DataRow dr)
             {
@@ -43,8 +43,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
                     Model_Type = dr["Model"].ToString().Trim(),
                     Engine_No = dr["Engine_No"].ToString().Trim(),
                     Chasis_No = dr["Chasis_No"].ToString().Trim(),
-                    CC = Convert.ToInt16(dr["CC"]),
-                    Mft_Date = Convert.ToDateTime(dr["Mft_Date"])
+                    CC = (dr["CC"] == DBNull.Value) ? (short)0 : Convert.ToInt16(dr["CC"]),
+                    Mft_Date = (dr["Mft_Date"] == DBNull.Value) ? GlobalParameter.DefaultDate : Convert.ToDateTime(dr["Mft_Date"])
                 };
             }
 
@@ -75,8 +75,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
             /// </summary>
             public bool SaveRecord_VehicleInfo(string sEntryMode, ref DataSet pDBDataset, DBMethods pDBAccess, string pDBTableName, CDS_FieldNameEntity.Vehicle Vehicle_Info)
             {
-                // Same flow as the item code save: NEW always inserts, other modes update the
-                // first match or add a row unless the mode is DELETE.
+                // Same flow as the item code save: NEW always inserts, DELETE removes the first
+                // match, other modes update it or add a row.
                 bool result = false;
                 DataRow dr = null;
                 EntryMode = sEntryMode.ToUpper().Trim();
@@ -95,14 +95,19 @@ namespace SolvoRio.IXNEDEX.CDSuite
                     }
                     else
                     {
-                        // A quote in any key value breaks this filter expression, and the
-                        // exception is caught as a failed save.
-                        string str = "Job_No='" + Vehicle_Info.Job_No.Trim() + "' AND BranchID='" + Vehicle_Info.BranchID + "' AND Line_No ='" + Vehicle_Info.Line_No + "'";
+                        string str = "Job_No='" + FilterValue(Vehicle_Info.Job_No.Trim()) + "' AND BranchID='" + FilterValue(Vehicle_Info.BranchID) + "' AND Line_No ='" + FilterValue(Vehicle_Info.Line_No) + "'";
                         DataRow[] drs = DBDataset.Tables[DBTableName].Select(str);
                         if (drs.Length != 0)
                         {
                             dr = drs[0];
-                            SaveTableRow_VehicleInfo(dr, Vehicle_Info);
+                            if (EntryMode == "DELETE")
+                            {
+                                dr.Delete();
+                            }
+                            else
+                            {
+                                SaveTableRow_VehicleInfo(dr, Vehicle_Info);
+                            }
                         }
                         else
                         {

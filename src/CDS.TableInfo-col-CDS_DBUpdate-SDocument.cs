@@ -46,8 +46,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
             try
             {
                 #region 01. Prepare Data into Datase
-                // NEW always appends; any other mode, DELETE included, updates the first match or
-                // adds a new row.
+                // NEW always appends; DELETE removes the first match and adds nothing; any other
+                // mode updates the first match or adds a new row.
                 if (EntryMode == "NEW")
                 {
                     dr = DBDataset.Tables[DBTableName].NewRow();
@@ -57,18 +57,28 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 else
                 {
                     // The key is four columns: Job_No, BranchID, Code and Ref_No.
-                    string str = "Job_No='" + SDocumentInfo.Job_No.Trim() + "' AND BranchID='" + SDocumentInfo.BranchID + "' AND  Code ='" + SDocumentInfo.Code + "' and  Ref_No = '" + SDocumentInfo.ReferenceNo + "'";
+                    string str = "Job_No='" + FilterValue(SDocumentInfo.Job_No.Trim()) + "' AND BranchID='" + FilterValue(SDocumentInfo.BranchID) + "' AND  Code ='" + FilterValue(SDocumentInfo.Code) + "' and  Ref_No = '" + FilterValue(SDocumentInfo.ReferenceNo) + "'";
                     DataRow[] drs = DBDataset.Tables[DBTableName].Select(str);
                     if (drs.Length != 0)
                     {
                         dr = drs[0];
-                        SaveTableRow_SDocumentInfo(dr, SDocumentInfo);
+                        if (EntryMode == "DELETE")
+                        {
+                            dr.Delete();
+                        }
+                        else
+                        {
+                            SaveTableRow_SDocumentInfo(dr, SDocumentInfo);
+                        }
                     }
                     else
                     {
-                        dr = DBDataset.Tables[DBTableName].NewRow();
-                        SaveTableRow_SDocumentInfo(dr, SDocumentInfo);
-                        DBDataset.Tables[DBTableName].Rows.Add(dr);
+                        if (EntryMode != "DELETE")
+                        {
+                            dr = DBDataset.Tables[DBTableName].NewRow();
+                            SaveTableRow_SDocumentInfo(dr, SDocumentInfo);
+                            DBDataset.Tables[DBTableName].Rows.Add(dr);
+                        }
                     }
 
                 }

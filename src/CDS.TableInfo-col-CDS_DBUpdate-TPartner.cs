@@ -34,9 +34,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
             string DBTableName = pTableName;
             // BPType picks one partner per job and branch; only the first match is used if there
             // are more.
-            str = "Job_No='" + MainKey.Job_No.Trim().ToString() +
-                "' and  BranchID ='" + MainKey.BranchID.Trim() +
-                "' and  Type ='" + BPType + "'";
+            str = "Job_No='" + FilterValue(MainKey.Job_No.Trim()) +
+                "' and  BranchID ='" + FilterValue(MainKey.BranchID.Trim()) +
+                "' and  Type ='" + FilterValue(BPType) + "'";
             DataRow[] drs = DBDataset.Tables[DBTableName].Select(str);
             if (drs.Length > 0)
             {
@@ -60,8 +60,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
             dr["BranchID"] = PartnerFields.BranchID.ToString().Trim();
             dr["Job_No"] = PartnerFields.Job_No.ToString().Trim();
-            // A partner row holds one BP_Type per job, and that type together with Job_No forms
-            // the key used by the update and delete commands.
+            // A partner row holds one BP_Type per job, and that type together with BranchID and
+            // Job_No forms the key used by the update and delete commands.
             dr["Type"] = PartnerFields.BP_Type.ToString().Trim();
             dr["Name"] = PartnerFields.Name.ToString().Trim();
             dr["ADDRESS1"] = PartnerFields.Address1.ToString().Trim();
@@ -99,20 +99,30 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 }
                 else
                 {
-                    // Any mode other than NEW updates the matched row or adds one; no branch here
-                    // skips adding for DELETE.
-                    str = "Job_No ='" + PartnersFields.Job_No.Trim().ToString() + "' and  BranchID ='" + PartnersFields.BranchID.Trim() + "' and  Type ='" + PartnersFields.BP_Type.Trim() + "'";
+                    // DELETE removes the matched row and adds none; any other mode updates the
+                    // matched row or adds one.
+                    str = "Job_No ='" + FilterValue(PartnersFields.Job_No.Trim()) + "' and  BranchID ='" + FilterValue(PartnersFields.BranchID.Trim()) + "' and  Type ='" + FilterValue(PartnersFields.BP_Type.Trim()) + "'";
                     DataRow[] drs = DBDataset.Tables[DBTableName].Select(str);
                     if (drs.Length > 0)
                     {
                         dr = drs[0];
-                        SaveTableRow_BusinessPartner(dr, PartnersFields);
+                        if (EntryMode == "DELETE")
+                        {
+                            dr.Delete();
+                        }
+                        else
+                        {
+                            SaveTableRow_BusinessPartner(dr, PartnersFields);
+                        }
                     }
                     else
                     {
-                        dr = DBDataset.Tables[DBTableName].NewRow();
-                        SaveTableRow_BusinessPartner(dr, PartnersFields);
-                        DBDataset.Tables[DBTableName].Rows.Add(dr);
+                        if (EntryMode != "DELETE")
+                        {
+                            dr = DBDataset.Tables[DBTableName].NewRow();
+                            SaveTableRow_BusinessPartner(dr, PartnersFields);
+                            DBDataset.Tables[DBTableName].Rows.Add(dr);
+                        }
                     }
                 }
                 #endregion
@@ -188,13 +198,13 @@ namespace SolvoRio.IXNEDEX.CDSuite
                                    "Type=@Type, Name=@Name, Address1=@Address1, " +
                                    " Address2=@Address2,Address3=@Address3,Org_Type=@Org_Type, " +
                                    " ROC_No=@ROC_No, Agent_Code=@Agent_Code " +
-                                   " WHERE (Job_No = @OriginalJob_No and Type = @OriginalType) ";
+                                   " WHERE (Job_No = @OriginalJob_No and BranchID = @OriginalBranchID and Type = @OriginalType) ";
                     SetBPFields_MSSQLDBAdapter(ref UpdateCommand);
                     CDS_MSSQLDBAdapter.UpdateCommand = UpdateCommand;
 
                     SqlCommand DeleteCommand = new SqlCommand();
                     DeleteCommand.CommandText = "DELETE FROM " + DBTableName + " " +
-                                                   "WHERE (Job_No = @OriginalJob_No and Type = @OriginalType) ";
+                                                   "WHERE (Job_No = @OriginalJob_No and BranchID = @OriginalBranchID and Type = @OriginalType) ";
                     SetBPFields_MSSQLDBAdapter(ref DeleteCommand);
                     CDS_MSSQLDBAdapter.DeleteCommand = DeleteCommand;
 
@@ -224,8 +234,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
             cmd.Parameters.Add(new SqlParameter("@Org_Type", SqlDbType.Char, 1, "Org_Type"));
             cmd.Parameters.Add(new SqlParameter("@ROC_No", SqlDbType.Char, 17, "ROC_No"));
             cmd.Parameters.Add(new SqlParameter("@Agent_Code", SqlDbType.Char, 6, "Agent_Code"));
-            cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No"));
-            cmd.Parameters.Add(new SqlParameter("@OriginalType", SqlDbType.Char, 1, "Type"));
+            cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No") { SourceVersion = DataRowVersion.Original });
+            cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5, "BranchID") { SourceVersion = DataRowVersion.Original });
+            cmd.Parameters.Add(new SqlParameter("@OriginalType", SqlDbType.Char, 1, "Type") { SourceVersion = DataRowVersion.Original });
         }
         #endregion
 

@@ -26,6 +26,15 @@ namespace SolvoRio.IXNEDEX.CDSuite
         #endregion
         #region "Method Section"
 
+        /// <summary>
+        /// Doubles each single quote so that a value placed inside a quoted DataTable.Select
+        /// literal stays in that literal. A null value is returned unchanged.
+        /// </summary>
+        private static string FilterValue(string value)
+        {
+            return (value == null) ? value : value.Replace("'", "''");
+        }
+
         #region 05. Maintenance Data Methods
         /// <summary>
         /// Define CDSDBUpdate method to Fill Record from RecordSets to FieldName
@@ -163,14 +172,20 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 }
                 else
                 {
-                    // The key is Job_No, BranchID and CT_No; a quote in any of them breaks this
-                    // filter expression.
-                    string str = "Job_No='" + ContainerInfo.Job_No.Trim() + "' AND BranchID='" + ContainerInfo.BranchID + "' AND  CT_No ='" + ContainerInfo.CTNo + "'";
+                    // The key is Job_No, BranchID and CT_No. DELETE mode removes the container found.
+                    string str = "Job_No='" + FilterValue(ContainerInfo.Job_No.Trim()) + "' AND BranchID='" + FilterValue(ContainerInfo.BranchID) + "' AND  CT_No ='" + FilterValue(ContainerInfo.CTNo) + "'";
                     DataRow[] drs = DBDataset.Tables[DBTableName].Select(str);
                     if (drs.Length != 0)
                     {
                         dr = drs[0];
-                        SaveTableRow_ContainerInfo(dr, ContainerInfo);
+                        if (EntryMode == "DELETE")
+                        {
+                            dr.Delete();
+                        }
+                        else
+                        {
+                            SaveTableRow_ContainerInfo(dr, ContainerInfo);
+                        }
                     }
                     else
                     {
@@ -351,20 +366,30 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 else
                 {
                     // There is one work note per BranchID and Job_No; only the first matching row
-                    // is changed.
-                    string str = "Job_No='" + WorkNoteInfo.Job_No.Trim() + "' and  BranchID ='" + WorkNoteInfo.BranchID + "'";
+                    // is changed, or removed in DELETE mode.
+                    string str = "Job_No='" + FilterValue(WorkNoteInfo.Job_No.Trim()) + "' and  BranchID ='" + FilterValue(WorkNoteInfo.BranchID) + "'";
                     DataRow[] drs = DBDataset.Tables[DBTableName].Select(str);
                     if (drs.Length != 0)
                     {
                         dr = drs[0];
-                        SaveTableRow_WorkNoteDetails(dr, WorkNoteInfo); // for update
+                        if (EntryMode == "DELETE")
+                        {
+                            dr.Delete();
+                        }
+                        else
+                        {
+                            SaveTableRow_WorkNoteDetails(dr, WorkNoteInfo); // for update
+                        }
                     }
                     else
                     {
-                        // With no match, a row is added in every mode, DELETE included.
-                        dr = DBDataset.Tables[DBTableName].NewRow();
-                        SaveTableRow_WorkNoteDetails(dr, WorkNoteInfo);
-                        DBDataset.Tables[DBTableName].Rows.Add(dr);
+                        // A work note not found in DELETE mode is skipped instead of being added.
+                        if (EntryMode != "DELETE")
+                        {
+                            dr = DBDataset.Tables[DBTableName].NewRow();
+                            SaveTableRow_WorkNoteDetails(dr, WorkNoteInfo);
+                            DBDataset.Tables[DBTableName].Rows.Add(dr);
+                        }
                     }
 
                 }

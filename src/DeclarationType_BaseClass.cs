@@ -138,10 +138,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
             DataRow[] selectrows;
 
-            // Key values are trimmed and put in without escaping quotes, so a quote in Job_No or
-            // BranchID changes the filter text. Null values throw here.
-            SelectString = " Job_No='" + MainKey.Job_No.Trim().ToString()
-                            + "' and  BranchID ='" + MainKey.BranchID.Trim() + "'";
+            // Key values are trimmed and their quotes doubled. Null values throw here.
+            SelectString = " Job_No='" + EscapeQuote(MainKey.Job_No.Trim())
+                            + "' and  BranchID ='" + EscapeQuote(MainKey.BranchID.Trim()) + "'";
 
             // Throws if the DataSet holds no table named by MainKey.TableName.
             selectrows = DBDataset.Tables[DBTableName].Select(SelectString);
@@ -186,8 +185,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 {
                 	
                     //------------------ Modify header info ------------------
-                    string SelectString = "Job_No='" + CDSKey.Job_No.Trim().ToString()
-                                            + "' and  BranchID ='" + CDSKey.BranchID.Trim() + "'";
+                    string SelectString = "Job_No='" + EscapeQuote(CDSKey.Job_No.Trim())
+                                            + "' and  BranchID ='" + EscapeQuote(CDSKey.BranchID.Trim()) + "'";
 
                     DataRow[] selectrows;
                     selectrows = DBDataset.Tables[DBTableName].Select(SelectString);

@@ -81,6 +81,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
             CargoInvoiceDetails.Incoterm = "";
             CargoInvoiceDetails.Pay_Country = "";
             CargoInvoiceDetails.Marking = "";
+            CargoInvoiceDetails.Receive_Amount = "";
+            CargoInvoiceDetails.Receive_Exchange_Rate = "";
+            CargoInvoiceDetails.Receive_Currency = "";
         }
 
         /*********************** Init Working Note ***************************/
@@ -153,6 +156,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
         {
             CargoItemsDetail.BranchID = "";
             CargoItemsDetail.Job_No = "";
+            CargoItemsDetail.Int_LineNo = 0;
             CargoItemsDetail.LineNo = "";
             CargoItemsDetail.ProductCode = "";
             CargoItemsDetail.HSType = "";
@@ -170,6 +174,22 @@ namespace SolvoRio.IXNEDEX.CDSuite
             CargoItemsDetail.Import_ExptMethod = "";
             CargoItemsDetail.ST_DutyType = "";
             CargoItemsDetail.ST_ExptMethod = "";
+            CargoItemsDetail.Import_ExptRate = 0;
+            CargoItemsDetail.Import_ExptSpecDuty = 0;
+            CargoItemsDetail.ST_ExptRate = 0;
+            CargoItemsDetail.ST_ExptSpecDuty = 0;
+            CargoItemsDetail.Import_DutyRate = "";
+            CargoItemsDetail.Import_SpecDuty = "";
+            CargoItemsDetail.Import_SpecUnit = "";
+            CargoItemsDetail.STax_DutyType = "";
+            CargoItemsDetail.STax_DutyRate = "";
+            CargoItemsDetail.Excise_Exemption_Method = "";
+            CargoItemsDetail.Excise_Exemption_DutyRate = "";
+            CargoItemsDetail.Excise_Exemption_SpecDuty = "";
+            CargoItemsDetail.WithCEPT = "";
+            CargoItemsDetail.WithCEPT_PreferenceDuty = "";
+            CargoItemsDetail.WithCEPT_AseanDuty = "";
+            CargoItemsDetail.CEPT_AseanDutyRate = "";
         }
 
     }

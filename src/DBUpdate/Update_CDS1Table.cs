@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 
+using SolvoRio.Library;
 using SolvoRio.Library.DBComponents;
 using SolvoRio.IXNEDEX.CDSuite;
 
@@ -75,8 +76,8 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 		//----------------------------------------------------------------------------------------------------------
 		public FieldName_JobHeader UpdateFieldName_JobHeader(DataRow dr)
 		{
-			// Convert.ToDateTime throws on DBNull, so a row with a null Open_Date or Import_Date
-			// fails here rather than returning a default.
+			// Convert.ToDateTime throws on DBNull, so a row with a null Open_Date fails here; a null
+			// Import_Date reads as the blank date.
 			FieldName_JobHeader			Info_JobHeader = new FieldName_JobHeader();
             
 			// BranchID and Job_No are copied untrimmed. The code fields below are trimmed to strip
@@ -89,7 +90,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 			Info_JobHeader.Transport_Mode		= dr["Transport_Mode"].ToString().Trim();
 			Info_JobHeader.LT_Code				= dr["Local_Trader"].ToString().Trim();
 			Info_JobHeader.OT_Code				= dr["Oversea_Trader"].ToString().Trim();
-			Info_JobHeader.Import_Date			= Convert.ToDateTime(dr["Import_Date"]);
+			Info_JobHeader.Import_Date			= (dr["Import_Date"] == DBNull.Value) ? GlobalParameter.DefaultDate : Convert.ToDateTime(dr["Import_Date"]);
 
 			return(Info_JobHeader);
 		}

@@ -73,6 +73,9 @@ namespace CustomsData.Tests
                 Assert.True(update.SaveRecord_ContainerInfo("NEW", ref ds, db, table, Container("CT1", "MSKU1", "20")));
                 Assert.True(update.SaveRecord_ContainerInfo("edit", ref ds, db, table, Container("CT1", "MSKU1", "40")));
                 Assert.True(update.SaveRecord_ContainerInfo("DELETE", ref ds, db, table, Container("CT1", "NONE1", "20")));
+                Assert.True(update.SaveRecord_ContainerInfo("NEW", ref ds, db, table, Container("CT'2", "MSKU2", "20")));
+                Assert.True(update.SaveRecord_ContainerInfo("DELETE", ref ds, db, table, Container("CT'2", "MSKU2", "20")));
+                Assert.Equal(0, StandIn.Count(table, "Job_No = 'CT''2'"));
 
                 DataSet reread = StandIn.Load(db, table);
                 DataRow[] rows = reread.Tables[table].Select("Job_No = 'CT1'");
@@ -102,6 +105,11 @@ namespace CustomsData.Tests
                 Assert.Equal(250.75m, back.WN_Port_Amount);
                 Assert.Equal(4.25m, back.WN_Freight_ExRate);
                 Assert.Equal("Y", back.WN_Freight_Use);
+
+                Assert.True(update.SaveRecord_WorkNoteDetails("NEW", ref ds, db, WorkingNote, WorkNote("WN'2", 1m)));
+                for (int i = 0; i < 2; i++)
+                    Assert.True(update.SaveRecord_WorkNoteDetails("DELETE", ref ds, db, WorkingNote, WorkNote("WN'2", 1m)));
+                Assert.Equal(0, StandIn.Count(WorkingNote, "Job_No = 'WN''2'"));
             });
         }
 
@@ -115,6 +123,9 @@ namespace CustomsData.Tests
                 string table = TableName.CD1Table.JobTrader;
                 DataSet ds = StandIn.Load(db, table);
                 Assert.True(update.SaveRecord_BusinessPartner("NEW", ref ds, db, table, Partner("TP1", BPartner_Type.LocalTrader, "Local Sdn Bhd")));
+                FieldName_TPartner otherBranch = Partner("TP1", BPartner_Type.LocalTrader, "Branch Two");
+                otherBranch.BranchID = "B2";
+                Assert.True(update.SaveRecord_BusinessPartner("NEW", ref ds, db, table, otherBranch));
 
                 DataSet reread = StandIn.Load(db, table);
                 CDS_MainKey key = new CDS_MainKey { BranchID = "B1", Job_No = "TP1" };
@@ -123,9 +134,16 @@ namespace CustomsData.Tests
                 Assert.Equal("", none.Name);
                 Assert.Equal("", none.BP_Type);
 
-                reread.Tables[table].Select("Job_No = 'TP1'")[0].Delete();
+                reread.Tables[table].Select("Job_No = 'TP1' and BranchID = 'B1'")[0].Delete();
                 Assert.True(update.DeleteBPType_BusinessPartner(reread, db, table));
-                Assert.Equal(0, StandIn.Count(table, "Job_No = 'TP1'"));
+                Assert.Equal(0, StandIn.Count(table, "Job_No = 'TP1' and BranchID = 'B1'"));
+                Assert.Equal(1, StandIn.Count(table, "Job_No = 'TP1' and BranchID = 'B2'"));
+
+                Assert.True(update.SaveRecord_BusinessPartner("NEW", ref ds, db, table, Partner("TP'2", BPartner_Type.OverseaTrader, "Quay")));
+                Assert.Equal("Quay", update.GetRecord_TPartnerInfo("2", new CDS_MainKey { BranchID = "B1", Job_No = "TP'2" }, ds, table).Name);
+                for (int i = 0; i < 2; i++)
+                    Assert.True(update.SaveRecord_BusinessPartner("DELETE", ref ds, db, table, Partner("TP'2", BPartner_Type.OverseaTrader, "Quay")));
+                Assert.Equal(0, StandIn.Count(table, "Job_No = 'TP''2'"));
             });
         }
 
@@ -141,6 +159,10 @@ namespace CustomsData.Tests
                 Assert.True(update.UpdateDBRecord_SDocumentInfo("EDIT", ref ds, db, SDocument, Document("SD1", "PKG")));
                 Assert.Equal("PKG", StandIn.Scalar("SELECT STATION FROM ffCD1_SDocument WHERE Job_No = 'SD1'"));
                 Assert.Equal(1, StandIn.Count(SDocument, "Job_No = 'SD1'"));
+                Assert.True(update.UpdateDBRecord_SDocumentInfo("NEW", ref ds, db, SDocument, Document("SD'2", "KLA")));
+                for (int i = 0; i < 2; i++)
+                    Assert.True(update.UpdateDBRecord_SDocumentInfo("DELETE", ref ds, db, SDocument, Document("SD'2", "KLA")));
+                Assert.Equal(0, StandIn.Count(SDocument, "Job_No = 'SD''2'"));
 
                 ds.Tables[SDocument].Select("Job_No = 'SD1'")[0].Delete();
                 Assert.True(update.UpdateDBFS_SDocumentInfo(SDocument));
@@ -163,6 +185,9 @@ namespace CustomsData.Tests
                 Assert.True(itemCodes.SaveRecord_ItemCode("DELETE", ref ds, db, ItemCode, other));
                 Assert.Equal("8703.22", StandIn.Scalar("SELECT IC1_HS FROM ffCD1_ItemCode WHERE Job_No = 'IC1'"));
                 Assert.Equal(1, StandIn.Count(ItemCode, "Job_No = 'IC1'"));
+                Assert.True(itemCodes.SaveRecord_ItemCode("NEW", ref ds, db, ItemCode, Codes("IC'2", "1")));
+                Assert.True(itemCodes.SaveRecord_ItemCode("DELETE", ref ds, db, ItemCode, Codes("IC'2", "1")));
+                Assert.Equal(0, StandIn.Count(ItemCode, "Job_No = 'IC''2'"));
 
                 ds.Tables[ItemCode].Select("Job_No = 'IC1'")[0].Delete();
                 Assert.True(itemCodes.UpdateDBFS_ItemCode(ItemCode));
@@ -187,6 +212,16 @@ namespace CustomsData.Tests
                 Assert.Equal(1600, back.CC);
                 Assert.Equal("Saga", back.Model_Type);
                 Assert.Equal(new DateTime(2019, 9, 1), back.Mft_Date);
+
+                Assert.True(vehicles.SaveRecord_VehicleInfo("NEW", ref ds, db, Vehicle, Car("VH'2", 1300)));
+                Assert.True(vehicles.SaveRecord_VehicleInfo("DELETE", ref ds, db, Vehicle, Car("VH'2", 1300)));
+                Assert.Equal(0, StandIn.Count(Vehicle, "Job_No = 'VH''2'"));
+
+                // A vehicle row with no CC and no manufacture date reads as 0 and the blank date.
+                StandIn.Scalar("INSERT INTO ffCD1_Vehicle (BranchID, Job_No, Line_No) VALUES ('B1', 'VH3', '1')");
+                back = vehicles.UpdateFieldName_VehicleInfo(StandIn.Load(db, Vehicle).Tables[Vehicle].Select("Job_No = 'VH3'")[0]);
+                Assert.Equal(0, back.CC);
+                Assert.Equal(new DateTime(1900, 1, 1), back.Mft_Date);
             });
         }
 

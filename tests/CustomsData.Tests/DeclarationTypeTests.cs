@@ -54,6 +54,10 @@ namespace CustomsData.Tests
                 reread.Tables[Table].Select("Job_No = 'DT1'")[0].Delete();
                 Assert.True(declaration.DeleteRecords(Key("DT1"), reread, db));
                 Assert.False(declaration.CheckRecordExist(Key("DT1"), db));
+
+                Assert.True(declaration.SaveRecord_DBAdapter(Key("DT'3"), ref ds, db, Exemption(declaration, "DT'3", "GE-1")));
+                Assert.True(declaration.SaveRecord_DBAdapter(Key("DT'3"), ref ds, db, Exemption(declaration, "DT'3", "GE-3")));
+                Assert.Equal("GE-3", declaration.FetchRecord(Key("DT'3"), StandIn.Load(db, Table)).GE_RefNo);
             });
         }
 

@@ -77,6 +77,13 @@ namespace CustomsData.Tests
                 row.Delete();
                 Assert.True(cd1.DeleteJobHeaderDBType(reread, new DBMethods()));
                 Assert.Equal(0, StandIn.Count(TableName.CD1Table.JobHeader, "Job_No = 'JH1'"));
+
+                // A job with no import date in the database reads with the blank date.
+                StandIn.Scalar("INSERT INTO ffCD1_JobHeader (BranchID, Job_No, Open_Date) VALUES ('B1', 'JH3', '2024-03-01')");
+                cd1.OpenffTables_CD1(ref reread, new DBMethods());
+                Assert.Equal(new DateTime(1900, 1, 1), cd1.GetRecord_JobHeader(Key("B1", "JH3"), reread, ref back).Import_Date);
+                row = reread.Tables[TableName.CD1Table.JobHeader].Select("Job_No = 'JH3'")[0];
+                Assert.Equal(new DateTime(1900, 1, 1), new CDS_DBUpdate().SetValue_IJobHeader(row).Import_Date);
             });
         }
 
@@ -148,6 +155,10 @@ namespace CustomsData.Tests
                 Assert.Equal(new DateTime(2024, 2, 3), back.Invoice_Date);
                 DataRow row = reread.Tables[TableName.CD1Table.CargoInvoice].Select("Job_No = 'INV1'")[0];
                 Assert.Equal("N/M\r\n  fragile", new CDS_DBUpdate().UpdateFieldName_CargoInvoice(row).Marking);
+
+                invoice.Receive_Amount = invoice.Receive_Exchange_Rate = invoice.Receive_Currency = "1";
+                Init_FieldName.CargoInvoiceDetails(ref invoice);
+                Assert.Equal(new[] { "", "", "" }, new[] { invoice.Receive_Amount, invoice.Receive_Exchange_Rate, invoice.Receive_Currency });
             });
         }
 
@@ -199,12 +210,23 @@ namespace CustomsData.Tests
                 Assert.Equal("P-1", back.ProductCode);
                 Assert.Equal(2.5m, back.DeclQty);
                 back.ProductCode = "P-2";
+                back.Import_ExptRate = 5m;
                 Assert.True(cd1.SaveRecord_CargoItemsDetails("EDIT", ref ds, db, TableName.CD1Table.CD1_Items, back));
                 Assert.Equal(1, StandIn.Count(TableName.CD1Table.CD1_Items, "Job_No = 'ITM1' and PRODUCT_CODE = 'P-2'"));
                 Assert.Equal(1, StandIn.Count(TableName.CD1Table.CD1_Items, "Job_No = 'ITM1'"));
 
+                // The struct reset for the next line keeps neither the line number nor the duties.
+                Init_FieldName.CargoItemsDetail(ref back);
+                back.BranchID = "B1";
+                back.Job_No = "ITM1";
+                back.LineNo = "2";
+                Assert.True(cd1.SaveRecord_CargoItemsDetails("EDIT", ref ds, db, TableName.CD1Table.CD1_Items, back));
+                Assert.Equal(1, StandIn.Count(TableName.CD1Table.CD1_Items, "Job_No = 'ITM1' and PRODUCT_CODE = 'P-2' and Import_ExptDuty = 5"));
+                Assert.Equal(1, StandIn.Count(TableName.CD1Table.CD1_Items, "Job_No = 'ITM1' and ITEM_NO = '2' and Import_ExptDuty = 0"));
+
                 ds = StandIn.Load(db, TableName.CD1Table.CD1_Items);
-                ds.Tables[TableName.CD1Table.CD1_Items].Select("Job_No = 'ITM1'")[0].Delete();
+                foreach (DataRow row in ds.Tables[TableName.CD1Table.CD1_Items].Select("Job_No = 'ITM1'"))
+                    row.Delete();
                 Assert.True(cd1.DBDelete_CargoItems(ref ds, TableName.CD1Table.CD1_Items, db));
                 Assert.Equal(0, StandIn.Count(TableName.CD1Table.CD1_Items, "Job_No = 'ITM1'"));
             });
