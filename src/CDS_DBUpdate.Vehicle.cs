@@ -9,7 +9,7 @@ using SolvoRio.Library.DBComponents;
 namespace SolvoRio.IXNEDEX.CDSuite
 {
 	/// <summary>
-    /// Summary description for CDS_DBUpdate.SButilities
+    /// Summary description for CDS_DBUpdate.
 	/// </summary>
     public  partial class CDS_DBUpdate
     {
