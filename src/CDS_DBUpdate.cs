@@ -395,7 +395,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 }
                 #endregion
                 #region 02. Update to database
-                if (!UpdateBPType_WorkNoteDetails(DBTableName))
+                if (!UpdateDBFS_WorkNoteDetails(DBTableName))
                 {
                     result = false;
                 }
@@ -414,7 +414,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             return result;
         }
 
-        private bool UpdateBPType_WorkNoteDetails(string DBTableName)
+        private bool UpdateDBFS_WorkNoteDetails(string DBTableName)
         {
             bool result = false;
             try

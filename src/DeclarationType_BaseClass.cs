@@ -63,7 +63,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
         /********************* Save Table Row *************************/
         //this method be called by SaveRecord_DBAdapter method. user no need call this method(no control)
 
-        public abstract void SaveTableRow(DataRow dr, FieldName Warehouse_Info);
+        public abstract void SaveTableRow(DataRow dr, FieldName DeclarationType_Info);
 
         /********************** SQL Parameter ***************************/
         /*

@@ -544,7 +544,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 					}
 				}
 				
-				if(UpdateBPType_CargoInvoiceDetails(DBTableName)==false)
+				if(UpdateDBType_CargoInvoiceDetails(DBTableName)==false)
 				{
 					ActionSuccess = false;
 				}
@@ -561,7 +561,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 			return(ActionSuccess);
 		}
 
-		private bool UpdateBPType_CargoInvoiceDetails(string DBTableName)
+		private bool UpdateDBType_CargoInvoiceDetails(string DBTableName)
 		{
 			bool	DBUpdated = false;
 			
@@ -881,7 +881,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 					}
 				}
 				
-				if(UpdateBPType_ShipmentDetails(DBTableName)==false)
+				if(UpdateDBType_ShipmentDetails(DBTableName)==false)
 				{
 					ActionSuccess = false;
 				}
@@ -898,7 +898,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 			return(ActionSuccess);
 		}
 
-		private bool UpdateBPType_ShipmentDetails(string DBTableName)
+		private bool UpdateDBType_ShipmentDetails(string DBTableName)
 		{
 			bool	DBUpdated = false;
 			
@@ -1224,7 +1224,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 					}
 				}
 				
-				if(UpdateBPType_CargoItemsDetails(DBTableName)==false)
+				if(UpdateDBType_CargoItemsDetails(DBTableName)==false)
 				{
 					ActionSuccess = false;
 				}
@@ -1241,7 +1241,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 			return(ActionSuccess);
 		}
 
-		private bool UpdateBPType_CargoItemsDetails(string DBTableName)
+		private bool UpdateDBType_CargoItemsDetails(string DBTableName)
 		{
 			bool	DBUpdated = false;
 			
