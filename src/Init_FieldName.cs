@@ -1,10 +1,10 @@
-using System;
+using SolvoRio.Library;
 
 namespace SolvoRio.IXNEDEX.CDSuite
 {
     /// <summary>
-    /// Static helpers that blank each entry struct. Strings become empty and numbers zero. Dates
-    /// are set to 01/01/1900 by parsing text, which follows the current culture.
+    /// Static helpers that blank each entry struct. Strings become empty, numbers zero and dates
+    /// GlobalParameter.DefaultDate.
     /// </summary>
     public class Init_FieldName
     {
@@ -23,15 +23,12 @@ namespace SolvoRio.IXNEDEX.CDSuite
             ShipmentFieldName.Port_Operator = "";
             ShipmentFieldName.Via_Port = "";
             ShipmentFieldName.UNC_No = "";
-            ShipmentFieldName.Port_Operator = "";
             ShipmentFieldName.Submission_Station = "";
             ShipmentFieldName.SCN_No = "";
             ShipmentFieldName.VesselID = "";
             ShipmentFieldName.VoyageNo = "";
             ShipmentFieldName.ShippingAgent = "";
-            // Convert.ToDateTime parses this under the current culture. Day and month are both 01,
-            // so the date is the same either way.
-            ShipmentFieldName.SchdETA_Date = Convert.ToDateTime("01/01/1900");
+            ShipmentFieldName.SchdETA_Date = GlobalParameter.DefaultDate;
             ShipmentFieldName.Master_BL_AWB = "";
             ShipmentFieldName.House_BL_AWB = "";
             ShipmentFieldName.ManifestNo = "";
@@ -49,11 +46,11 @@ namespace SolvoRio.IXNEDEX.CDSuite
         {
             JobHeader_Details.BranchID = "";
             JobHeader_Details.Job_No = "";
-            JobHeader_Details.Open_Date = Convert.ToDateTime("01/01/1900");
+            JobHeader_Details.Open_Date = GlobalParameter.DefaultDate;
             JobHeader_Details.Trx_Type = "";
             JobHeader_Details.Transport_Mode = "";
             JobHeader_Details.Shipment_Type = "";
-            JobHeader_Details.Import_Date = Convert.ToDateTime("01/01/1900");
+            JobHeader_Details.Import_Date = GlobalParameter.DefaultDate;
             JobHeader_Details.LT_Code = "";
             JobHeader_Details.OT_Code = "";
         }
@@ -73,7 +70,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             CargoInvoiceDetails.Grs_Unit = "";
             CargoInvoiceDetails.Volume = 0.00m;
             CargoInvoiceDetails.Volume_Unit = "";
-            CargoInvoiceDetails.Invoice_Date = Convert.ToDateTime("01/01/1900");
+            CargoInvoiceDetails.Invoice_Date = GlobalParameter.DefaultDate;
             CargoInvoiceDetails.Invoice_No = "";
             CargoInvoiceDetails.Currency = "";
             CargoInvoiceDetails.Exchange_Rate = 0.00m;
@@ -147,7 +144,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             SDocumentDetail.ReferenceNo = "";
             SDocumentDetail.Station = "";
             SDocumentDetail.DateType = "";
-            SDocumentDetail.Date = Convert.ToDateTime("01/01/1900");
+            SDocumentDetail.Date = GlobalParameter.DefaultDate;
             SDocumentDetail.EDI_Type = "";
         }
 
