@@ -14,7 +14,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 	/// </summary>
 	public partial class CDS_DBUpdate
 	{
-        #region [Method Sectioon] 02. Get DBr
+        #region [Method Sectioon] 02. Get DB Record
         #region [Method Sectioon] Set Value from Database
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
         private DataSet DBDataset = new DataSet();
         private DBMethods DBAccess = new DBMethods();
         private string DBTableName;
-        private System.Data.SqlClient.SqlDataAdapter CDS_MSSQLDBAdapter = new System.Data.SqlClient.SqlDataAdapter();
+        private SqlDataAdapter CDS_MSSQLDBAdapter = new SqlDataAdapter();
 
         #endregion
         #region "Method Section"

@@ -133,8 +133,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             DataRow dr = null;
             string DBTableName = MainKey.TableName;
 
-            FieldName FieldName_Temp = new FieldName();
-            FieldName_Temp = Init_FieldName();
+            FieldName FieldName_Temp = Init_FieldName();
 
             DataRow[] selectrows;
 
@@ -177,7 +176,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             //if record exist, then mode = "EDIT" else mode = "NEW"
             bool SaveMode = CheckRecordExist(CDSKey, DBAccess);
             // EDIT when the database already has the key, otherwise NEW.
-            EntryMode = (SaveMode == true ) ? "EDIT" : "NEW";
+            EntryMode = SaveMode ? "EDIT" : "NEW";
 
             try
             {
