@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using SolvoRio.IXNEDEX.CDSuite;
 using SolvoRio.Library.DBComponents;
+using static SolvoRio.IXNEDEX.CDSuite.DBUpdate.Update_CDS1Table;
 
 namespace SolvoRio.IXNEDEX.CDSuite
 {

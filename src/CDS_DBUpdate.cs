@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 
 using SolvoRio.Library.DBComponents;
+using static SolvoRio.IXNEDEX.CDSuite.DBUpdate.Update_CDS1Table;
 
 
 
@@ -25,15 +26,6 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
         #endregion
         #region "Method Section"
-
-        /// <summary>
-        /// Doubles each single quote so that a value placed inside a quoted DataTable.Select
-        /// literal stays in that literal. A null value is returned unchanged.
-        /// </summary>
-        private static string FilterValue(string value)
-        {
-            return (value == null) ? value : value.Replace("'", "''");
-        }
 
         #region 05. Maintenance Data Methods
         /// <summary>

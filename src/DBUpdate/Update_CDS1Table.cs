@@ -32,7 +32,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 		/// literal stays in that literal. For example, O'Neil becomes O''Neil. A null value is
 		/// returned unchanged.
 		/// </summary>
-		private static string FilterValue(string value)
+		internal static string FilterValue(string value)
 		{
 			return (value == null) ? value : value.Replace("'", "''");
 		}
